@@ -315,7 +315,7 @@ namespace eAudio
             {
                 if (this.widget == null)
                 {
-                    this.widget = new eAudioWidget();
+                    this.widget = new eAudioWidget(this);
                     this.widget.Disposed += new System.EventHandler(this.widget_Disposed);
                     this.widget.m_notify = new eAudioWidget.NotifyTooltip(this.UpdateTooltip);
                     RegistWidget();

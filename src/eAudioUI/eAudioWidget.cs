@@ -696,6 +696,7 @@ namespace eAudioUI
 			this.Controls.Add(imgBtn_Movie);
 			this.Controls.Add(imgBtn_Music);
 			this.Controls.Add(imgBtn_Game);
+			this.Controls.Add(imgBtn_IM);
 			this.Controls.Add(pb_PopupType);
 			this.Controls.Add(imgBtn_Music_Default);
 			this.Controls.Add(imgBtn_Music_Rock);
