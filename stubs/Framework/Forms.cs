@@ -121,7 +121,6 @@ namespace Alririo.Empowering.Windows.Forms
         {
             FormBorderStyle = FormBorderStyle.None;
             StartPosition = FormStartPosition.Manual;
-            ShowInTaskbar = false;
 
             buttonClose = new Label();
             buttonClose.Name = "buttonClose";
