@@ -60,6 +60,7 @@ namespace eAudio
                     Process process = new Process();
                     process.StartInfo.FileName = Key.GetValue("InstallPath") + @"\eAudio.exe";
                     process.Start();
+                    process.Dispose();
                 }
                 catch (Win32Exception)
                 {
@@ -68,6 +69,7 @@ namespace eAudio
                         Process process = new Process();
                         process.StartInfo.FileName = @"C:\Alririo\Empowering Technology\eAudio\eAudio.exe";
                         process.Start();
+                        process.Dispose();
                     }
                     catch (Win32Exception)
                     {
@@ -83,6 +85,7 @@ namespace eAudio
                     Process process = new Process();
                     process.StartInfo.FileName = @"C:\Alririo\Empowering Technology\eAudio\eAudio.exe";
                     process.Start();
+                    process.Dispose();
                 }
                 catch (Win32Exception)
                 {
@@ -478,6 +481,8 @@ namespace eAudio
       
                 if(currentUser.GetValue("WidgetY") == null)
 	                currentUser.SetValue("WidgetY", 150);
+
+                currentUser.Close();
 			}
 		}
 

@@ -105,7 +105,8 @@ namespace eAudioUI
 		private AudioMode m_eAudioMode;
 		private MusicMode m_eMusicMode;
 		/// <summary>
-		/// Only the constructor that takes a plugin sets this. The WM_CLOSE handler calls into it.
+		/// Only the constructor that takes a plugin sets this. The WM_CLOSE handler calls into it
+		/// when it is set.
 		/// </summary>
 		private eAudio.eAudioPlugin m_PluginHandle;
 		private System.ComponentModel.IContainer components;
@@ -210,6 +211,9 @@ namespace eAudioUI
 			strformatAlign.FormatFlags = StringFormatFlags.NoWrap;
 			gpMain.DrawString(strPlatformCaption, fontText, brushText, iPosX, iPosY, strformatAlign);
 
+            strformatAlign.Dispose();
+            brushText.Dispose();
+            fontText.Dispose();
             gpMain.Dispose();
 
 
@@ -238,10 +242,11 @@ namespace eAudioUI
 			}
             else if( m.Msg == WM_CLOSE)
             {
-                // The base class handles the close first, and then the plugin is told to reset its
-                // widget.
+                // The base class handles the close first, and then the plugin, if any, is told to
+                // reset its widget.
                 base.WndProc(ref m);            
-                m_PluginHandle.ResetWidget();
+                if( m_PluginHandle != null )
+                    m_PluginHandle.ResetWidget();
             }	
             else
                 base.WndProc(ref m);
@@ -1014,8 +1019,11 @@ namespace eAudioUI
 
 			gpCombine.DrawString(strText, fontText, brushText, pointText.X, pointText.Y, strformatAlign);
 
-			// Only the Graphics is released. The returned bitmap belongs to the button it is
+			// The drawing objects are released. The returned bitmap belongs to the button it is
 			// assigned to.
+			strformatAlign.Dispose();
+			brushText.Dispose();
+			fontText.Dispose();
 			gpCombine.Dispose();
 
 			return bmpCombine;
@@ -1093,6 +1101,7 @@ namespace eAudioUI
 				iCenterWidth -= bmpMenuBg8.Width;
 			}
 			gpMenu.DrawImage(bmpMenuBg9, new Rectangle(sizeExpressBg.Width-bmpMenuBg9.Width, sizeExpressBg.Height-bmpMenuBg9.Height,bmpMenuBg9.Width,bmpMenuBg9.Height));
+			gpMenu.Dispose();
 			
 			return bmpMenu;
 		}

@@ -122,9 +122,14 @@ namespace eAudio.Tests
                 ThreadExceptionEventHandler onError = delegate(object sender, ThreadExceptionEventArgs e) { error = e.Exception; };
                 Application.ThreadException += onError;
                 third.Close();
+                // A widget made without a plug-in closes too, with no plug-in to tell.
+                Form alone = new eAudioUI.eAudioWidget();
+                alone.Show();
+                alone.Close();
                 Application.ThreadException -= onError;
                 Assert.Null(error);
                 Assert.True(third.IsDisposed);
+                Assert.True(alone.IsDisposed);
                 Assert.False(plugin.Widget.IsDisposed);
             }
         }
