@@ -18,7 +18,7 @@ namespace eAudio
     public class eAudioPlugin : MarshalByRefObject, IPlugin
     {
         public const string eAudioSUBKEY = @"SOFTWARE\Alririo\Empowering Technology 2.5\Framework\Plugins\eAudio";
-        private const int WM_REGIST_WIDGET_HANDLE = 6161;
+        private const int WM_EA_COMMUNICATE = 6161;
         private readonly AppFeatureCollection appFeatures;
         private StringCollection versionCollection;
         private eAudioWidget widget;
@@ -155,9 +155,9 @@ namespace eAudio
             int tmpHwnd = WIN32.FindWindow(null, "eAudio Window");
             if (tmpHwnd != 0)
             {
-                WIN32.PostMessage(tmpHwnd, WM_REGIST_WIDGET_HANDLE, (int)ExtraFuncID.WIDGET_HANDLE, (int)this.widget.Handle);
-                WIN32.PostMessage(tmpHwnd, WM_REGIST_WIDGET_HANDLE, (int)ExtraFuncID.WIDGET_SIZE_X, (int)this.widget.Handle);
-                WIN32.PostMessage(tmpHwnd, WM_REGIST_WIDGET_HANDLE, (int)ExtraFuncID.WIDGET_SIZE_Y, (int)this.widget.Handle);
+                WIN32.PostMessage(tmpHwnd, WM_EA_COMMUNICATE, (int)ExtraFuncID.WIDGET_HANDLE, (int)this.widget.Handle);
+                WIN32.PostMessage(tmpHwnd, WM_EA_COMMUNICATE, (int)ExtraFuncID.WIDGET_SIZE_X, (int)this.widget.Handle);
+                WIN32.PostMessage(tmpHwnd, WM_EA_COMMUNICATE, (int)ExtraFuncID.WIDGET_SIZE_Y, (int)this.widget.Handle);
                 return true;
             }
             return false;
@@ -351,7 +351,7 @@ namespace eAudio
                     try
                     {
                         int hWnd = WIN32.FindWindow(null, "eAudio Window");
-                        WIN32.PostMessage(hWnd, WM_REGIST_WIDGET_HANDLE, (int)ExtraFuncID.MainToFront, 0);                        
+                        WIN32.PostMessage(hWnd, WM_EA_COMMUNICATE, (int)ExtraFuncID.MainToFront, 0);                        
                     }
                     catch (Win32Exception)
                     {
@@ -459,7 +459,7 @@ namespace eAudio
             // user's language while polling lasts.
             int tmpHwnd = WIN32.FindWindow(null, "eAudio Window");
             int LanID = CultureInfo.CurrentUICulture.LCID;	// US=1033 , TW=1028
-            WIN32.PostMessage(tmpHwnd, WM_REGIST_WIDGET_HANDLE, (int)ExtraFuncID.MainShowSettingPanel, (int)LanID);
+            WIN32.PostMessage(tmpHwnd, WM_EA_COMMUNICATE, (int)ExtraFuncID.MainShowSettingPanel, (int)LanID);
 			
         }
 
