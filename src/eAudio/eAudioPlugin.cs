@@ -203,20 +203,17 @@ namespace eAudio
             {
                 if (this.versionCollection == null)
                 {
-                    string version = null;
                     this.versionCollection = new StringCollection();
 
                     try
                     {
-                        version = String.Format("{0},{1}.{2}.{3}", this.AppName, this.version.Major, this.version.Minor, this.version.Build);
-                        this.versionCollection.Add(version);
+                        this.versionCollection.Add(String.Format("{0},{1}.{2}.{3}", this.AppName, this.version.Major, this.version.Minor, this.version.Build));
                     }
                     catch (Win32Exception)
                     {
                         // The same format is used with fixed numbers when reading the version
                         // throws a Win32Exception.
-                        version = String.Format("{0},{1}.{2}.{3}", this.AppName, "2", "5", "4303");
-                        this.versionCollection.Add(version);
+                        this.versionCollection.Add(String.Format("{0},{1}.{2}.{3}", this.AppName, "2", "5", "4303"));
                         return this.versionCollection;
                     }
                 }
@@ -459,7 +456,7 @@ namespace eAudio
             // user's language while polling lasts.
             int tmpHwnd = WIN32.FindWindow(null, "eAudio Window");
             int LanID = CultureInfo.CurrentUICulture.LCID;	// US=1033 , TW=1028
-            WIN32.PostMessage(tmpHwnd, WM_EA_COMMUNICATE, (int)ExtraFuncID.MainShowSettingPanel, (int)LanID);
+            WIN32.PostMessage(tmpHwnd, WM_EA_COMMUNICATE, (int)ExtraFuncID.MainShowSettingPanel, LanID);
 			
         }
 
