@@ -108,7 +108,7 @@ namespace eAudioUI
 		/// Only the constructor that takes a plugin sets this. The WM_CLOSE handler calls into it
 		/// when it is set.
 		/// </summary>
-		private eAudio.eAudioPlugin m_PluginHandle;
+		private eAudio.eAudioPlugin m_Plugin;
 		private System.ComponentModel.IContainer components;
 		#endregion
 		
@@ -146,11 +146,11 @@ namespace eAudioUI
 		/// Same as the parameterless constructor, but it also keeps the plugin that is told when
 		/// the widget closes.
 		/// </summary>
-		public eAudioWidget(eAudio.eAudioPlugin handle) : base()
+		public eAudioWidget(eAudio.eAudioPlugin plugin) : base()
         {
             m_eAudioMode = AudioMode.MODE_MOVIE;
             m_eMusicMode = MusicMode.MODE_DEFAULT;
-            m_PluginHandle = handle;
+            m_Plugin = plugin;
 
             InitializeComponent();
             // Moves the base class close button to fit this widget's 330-pixel width.
@@ -245,8 +245,8 @@ namespace eAudioUI
                 // The base class handles the close first, and then the plugin, if any, is told to
                 // reset its widget.
                 base.WndProc(ref m);            
-                if( m_PluginHandle != null )
-                    m_PluginHandle.ResetWidget();
+                if( m_Plugin != null )
+                    m_Plugin.ResetWidget();
             }	
             else
                 base.WndProc(ref m);
