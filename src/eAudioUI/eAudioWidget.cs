@@ -404,9 +404,9 @@ namespace eAudioUI
 			// window also updates the preset combo.
 			imgBtn_Type.Enabled = (eMode == AudioMode.MODE_MUSIC);
 			
-			AudioMode eTempMode = m_eAudioMode;
+			AudioMode ePreviousMode = m_eAudioMode;
 			m_eAudioMode = eMode;
-			switch( eTempMode ){
+			switch( ePreviousMode ){
                 case AudioMode.MODE_MOVIE:
                     SetupExpressMovieImage();
                     break;
@@ -477,9 +477,9 @@ namespace eAudioUI
 		/// </summary>
 		private void SetMusicMode( MusicMode eMode, bool bPostMessage)
 		{
-			MusicMode eTempMode = m_eMusicMode;
+			MusicMode ePreviousMode = m_eMusicMode;
 			m_eMusicMode = eMode;
-			switch( eTempMode )
+			switch( ePreviousMode )
 			{
                 case MusicMode.MODE_DEFAULT:
                     SetupExpressDefaultImage();
