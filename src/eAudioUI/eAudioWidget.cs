@@ -201,8 +201,7 @@ namespace eAudioUI
             gpMain.DrawImage(Properties.eAudioCommon.Widget_icon, new Rectangle(11, 0,Properties.eAudioCommon.Widget_icon.Width,Properties.eAudioCommon.Widget_icon.Height));
 
 			//write text
-			string strPlatformCaption = "";
-            strPlatformCaption = Multi.ScenarioMode;
+			string strPlatformCaption = Multi.ScenarioMode;
 
 			Font			fontText = new System.Drawing.Font("Arial", 10, FontStyle.Bold);
 			SolidBrush		brushText = new SolidBrush(Color.White);
@@ -1010,8 +1009,6 @@ namespace eAudioUI
 			}
 			
 			//write text
-			string strPlatformCaption = Multi.ScenarioMode;
-			
 			Font			fontText = new System.Drawing.Font("Arial", 10, FontStyle.Bold);
 			SolidBrush		brushText = new SolidBrush(Color.White);
 			StringFormat    strformatAlign = new StringFormat();
